@@ -164,9 +164,9 @@ namespace BRARERIX.Imaging
                 // The image is stored bottom-up, so the scan0 pointer is moved to the last line
                 // and the stride is negative. Example: 640 pixels at 24 bits gives a 1920 byte
                 // line; with 480 lines the start is 479 * 1920 bytes in. The Bitmap shares the
-                // buffer memory and copies nothing, and the pointer is cast through int, which
-                // holds it only in a 32 bit process.
-                return new Bitmap(this.PixelPerLine, this.Lines, -(this.PixelPerLine * this.BitsPerPixel / 8), m_ICObj.MemoryPixelFormat, (System.IntPtr)((int)m_ImageBuffer.ImageDataPtr + (this.Lines - 1) * this.PixelPerLine * this.BitsPerPixel / 8));
+                // buffer memory and copies nothing, and the pointer is cast through long, which
+                // holds it in a 32 and a 64 bit process.
+                return new Bitmap(this.PixelPerLine, this.Lines, -(this.PixelPerLine * this.BitsPerPixel / 8), m_ICObj.MemoryPixelFormat, (System.IntPtr)((long)m_ImageBuffer.ImageDataPtr + (this.Lines - 1) * this.PixelPerLine * this.BitsPerPixel / 8));
             }
         }
         /// <summary>
