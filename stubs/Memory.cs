@@ -73,13 +73,13 @@ namespace ICImagingControl
 			frameEnd = end;
 			lastFrameCaptured = false;
 			bool wanted = snapsPending > 0 || (LiveCaptureContinuous && !LiveCapturePause);
-			if (wanted && !Capture()) DeviceCountOfFramesDropped++;
+			if (wanted && !CaptureFrame()) DeviceCountOfFramesDropped++;
 			else DeviceCountOfFramesNotDropped++;
 			if (avi != null) avi.Add(aviCompressor.Compress(frame, format.Width, format.Height));
 		}
 
 		/// <summary>Copies the frame into the next buffer that is not locked; false when all are.</summary>
-		bool Capture()
+		bool CaptureFrame()
 		{
 			ImageBuffer[] b = Buffers;
 			for (int i = 0; i < b.Length; i++)
@@ -98,7 +98,7 @@ namespace ICImagingControl
 
 		void StopCapture()
 		{
-			if (LiveCaptureLastImage && frame != null && !lastFrameCaptured) Capture();
+			if (LiveCaptureLastImage && frame != null && !lastFrameCaptured) CaptureFrame();
 			frame = null;
 			if (avi != null) AviStopCapture();
 		}

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -43,6 +45,25 @@ namespace BRARERIX.Imaging.Tests
 			Bitmap bmp = new Bitmap(w.Width, w.Height);
 			w.DrawToBitmap(bmp, new Rectangle(0, 0, w.Width, w.Height));
 			return bmp;
+		}
+
+		/// <summary>Answers the next modal dialog, as a user would, once it is shown.</summary>
+		internal static void Answer(Action<Form> answer)
+		{
+			Timer timer = new Timer { Interval = 50 };
+			timer.Tick += delegate
+			{
+				Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+				if (dialog == null) return;
+				timer.Dispose();
+				answer(dialog);
+			};
+			timer.Start();
+		}
+
+		internal static IEnumerable<T> All<T>(Control parent) where T : Control
+		{
+			return parent.Controls.Cast<Control>().SelectMany(c => All<T>(c).Concat(c is T ? new[] { (T)c } : new T[0]));
 		}
 
 		internal static void Fails(global::ICImagingControl.ICImagingControlErrors error, string message, Action action)
