@@ -182,9 +182,8 @@ namespace BRARERIX.Imaging
                     fs |= FontStyle.Strikeout;
                 if (f.Underline)
                     fs |= FontStyle.Underline;
-                // The size is stored as a fixed point currency value, so it is divided by 10000 to
-                // get points, e.g. 120000 becomes 12 points.
-                Font ft = new Font(f.Name, (float)((float)f.Size / 10000), fs, GraphicsUnit.Point);
+                // The size is a decimal in points, the unit the setter stores.
+                Font ft = new Font(f.Name, (float)f.Size, fs, GraphicsUnit.Point);
 
                 return ft;
             }
