@@ -177,6 +177,7 @@ namespace BRARERIX.Imaging
 					if( localFreq == frameRate )
 						addDeviceFrameRate = false;
 				}
+				if( addDeviceFrameRate ) list.Add(Convert.ToString(frameRate));
 
 				return new TypeConverter.StandardValuesCollection(list);
 			}

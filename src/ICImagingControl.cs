@@ -473,6 +473,7 @@ namespace BRARERIX.Imaging
 		DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden),
 		RefreshProperties(RefreshProperties.All),
 		Editor(typeof(ICNetControl_UIEditor),typeof(System.Drawing.Design.UITypeEditor)),
+		TypeConverter(typeof(DeviceConverter)),
 		ReadOnlyAttribute(true)]
 		public string  Device
 		{
@@ -675,6 +676,7 @@ namespace BRARERIX.Imaging
 		/// </summary>
 		[Category("Device"),
 		EditorAttribute(typeof(ICNetControl_UIEditor),typeof(System.Drawing.Design.UITypeEditor)),
+		TypeConverter(typeof(DeviceFrameRateConverter)),
 		ReadOnlyAttribute(true)]
 		public float DeviceFrameRate
 		{
@@ -764,6 +766,7 @@ namespace BRARERIX.Imaging
 		/// </summary>
 		[Category("Device"),
 		Editor(typeof(ICNetControl_UIEditor),typeof(System.Drawing.Design.UITypeEditor)),
+		TypeConverter(typeof(InputChannelConverter)),
 		ReadOnlyAttribute(true)]
 		public string  InputChannel
 		{
@@ -851,6 +854,7 @@ namespace BRARERIX.Imaging
 		/// </summary>
 		[Category("Device"),
 		EditorAttribute(typeof(ICNetControl_UIEditor),typeof(System.Drawing.Design.UITypeEditor)),
+		TypeConverter(typeof(VideoNormConverter)),
 		ReadOnlyAttribute(true),
 		RefreshProperties(RefreshProperties.All)]
 		public string  VideoNorm
@@ -927,6 +931,7 @@ namespace BRARERIX.Imaging
 		[Category("Device"),
 		EditorAttribute(typeof(ICNetControl_UIEditor),typeof(System.Drawing.Design.UITypeEditor)),
 		RefreshProperties(RefreshProperties.All),
+		TypeConverter(typeof(VideoFormatConverter)),
 		ReadOnlyAttribute(true)]
 		public string VideoFormat
 		{

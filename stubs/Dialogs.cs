@@ -26,7 +26,7 @@ namespace ICImagingControl
 				Dialog.Fill(rates, d.frameRates.Select(r => r.ToString(CultureInfo.InvariantCulture)), open ? frameRate.ToString(CultureInfo.InvariantCulture) : null);
 			};
 			devices.SelectedIndexChanged += refill;
-			if (devices.SelectedIndex < 0 && devices.Items.Count > 0) devices.SelectedIndex = 0;
+			if (devices.Items.Count > 0) refill(devices, EventArgs.Empty);
 			if (!Dialog.Show("Device Settings", new Label { Text = "Device" }, devices, new Label { Text = "Video Format" }, formats,
 				new Label { Text = "Video Norm" }, norms, new Label { Text = "Input Channel" }, channels, new Label { Text = "Frame Rate" }, rates)
 				|| devices.SelectedItem == null)
