@@ -45,21 +45,57 @@ namespace ICImagingControl
 			set { scrollbars = value; Relayout(); }
 		}
 
-		/// <summary>Where the picture is drawn: at the origin times the zoom factor, or in the LiveDisplay rectangle.</summary>
+		readonly HScrollBar hScrollBar = new HScrollBar { Dock = DockStyle.Bottom, Visible = false };
+		readonly VScrollBar vScrollBar = new VScrollBar { Dock = DockStyle.Right, Visible = false };
+
+		void AddScrollBars()
+		{
+			Controls.Add(hScrollBar);
+			Controls.Add(vScrollBar);
+			hScrollBar.ValueChanged += delegate { Scrolled(OnHScroll); };
+			vScrollBar.ValueChanged += delegate { Scrolled(OnVScroll); };
+		}
+
+		void Scrolled(Action<int, int> handler)
+		{
+			if (handler != null) handler(hScrollBar.Value, vScrollBar.Value);
+			Invalidate();
+		}
+
+		/// <summary>Where the picture is drawn: at the origin times the zoom factor, scrolled, or in the LiveDisplay rectangle.</summary>
 		Rectangle PictureRectangle
 		{
 			get
 			{
 				if (!displayDefault) return new Rectangle(LiveDisplayLeft, LiveDisplayTop, LiveDisplayWidth, LiveDisplayHeight);
-				return new Rectangle(AutoScrollPosition, new Size((int)(shown.Width * zoom), (int)(shown.Height * zoom)));
+				return new Rectangle(-hScrollBar.Value, -vScrollBar.Value, (int)(shown.Width * zoom), (int)(shown.Height * zoom));
 			}
 		}
 
+		/// <summary>Shows a scroll bar where ScrollbarsEnabled is on and the drawn picture is larger than the window.</summary>
 		void Relayout()
 		{
-			AutoScroll = scrollbars;
-			AutoScrollMinSize = scrollbars && displayDefault && shown != null ? PictureRectangle.Size : Size.Empty;
+			Size picture = scrollbars && displayDefault && shown != null ? PictureRectangle.Size : Size.Empty;
+			hScrollBar.Visible = picture.Width > ClientSize.Width;
+			vScrollBar.Visible = picture.Height > ClientSize.Height - (hScrollBar.Visible ? hScrollBar.Height : 0);
+			hScrollBar.Visible = picture.Width > ClientSize.Width - (vScrollBar.Visible ? vScrollBar.Width : 0);
+			SetRange(hScrollBar, picture.Width, ClientSize.Width - (vScrollBar.Visible ? vScrollBar.Width : 0));
+			SetRange(vScrollBar, picture.Height, ClientSize.Height - (hScrollBar.Visible ? hScrollBar.Height : 0));
 			Invalidate();
+		}
+
+		static void SetRange(ScrollBar bar, int size, int view)
+		{
+			if (!bar.Visible) bar.Value = 0;
+			bar.Maximum = Math.Max(0, size - 1);
+			bar.LargeChange = Math.Max(1, view);
+			bar.Value = Math.Min(bar.Value, Math.Max(0, size - view));
+		}
+
+		protected override void OnResize(EventArgs e)
+		{
+			base.OnResize(e);
+			Relayout();
 		}
 
 		void Show(int[] px, int w, int h)
@@ -87,14 +123,6 @@ namespace ICImagingControl
 			e.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
 			e.Graphics.PixelOffsetMode = PixelOffsetMode.Half;
 			e.Graphics.DrawImage(shown, PictureRectangle);
-		}
-
-		protected override void OnScroll(ScrollEventArgs se)
-		{
-			base.OnScroll(se);
-			Action<int, int> handler = se.ScrollOrientation == ScrollOrientation.HorizontalScroll ? OnHScroll : OnVScroll;
-			if (handler != null) handler(-AutoScrollPosition.X, -AutoScrollPosition.Y);
-			Invalidate();
 		}
 
 		protected override void OnMouseDown(MouseEventArgs e) { base.OnMouseDown(e); RaiseMouse(MouseDownEvent, e); }

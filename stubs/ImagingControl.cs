@@ -15,7 +15,7 @@ using System.Xml.Linq;
 
 namespace ICImagingControl
 {
-	public partial class ImagingControl : ScrollableControl
+	public partial class ImagingControl : Control
 	{
 		static VideoFormat Format(string colors, int width, int height, int bits)
 		{
@@ -53,8 +53,8 @@ namespace ICImagingControl
 
 		public ImagingControl()
 		{
-			LiveDisplay = LiveDisplayDefault = OverlayUpdateEventEnable = LiveCaptureLastImage = true;
-			LiveDisplayZoomFactor = 1.0f;
+			LiveDisplay = OverlayUpdateEventEnable = LiveCaptureLastImage = true;
+			AddScrollBars();
 			instances.Add(this);
 		}
 
