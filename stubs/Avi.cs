@@ -20,7 +20,7 @@ namespace ICImagingControl
 		/// <summary>Starts capturing the device's frames into an AVI file, starting live video where it isn't running.</summary>
 		public void AviStartCapture(string filename, string compressor)
 		{
-			Dev.ToString();
+			OpenDevice();
 			if (avi != null) throw Fail(ICImagingControlErrors.ICERR_AviCaptureRunning);
 			AviCompressor c = compressors.FirstOrDefault(x => x.Name == compressor) ?? throw Fail(ICImagingControlErrors.ICERR_InvalidParameter);
 			AviWriter writer = null;

@@ -44,7 +44,7 @@ namespace ICImagingControl
 		/// <summary>The open device's properties: the flips and the trigger, where it has them; OK applies them.</summary>
 		public void ShowPropertyDialog()
 		{
-			Device d = Dev;
+			Device d = OpenDevice();
 			CheckBox h = new CheckBox { Text = "Flip Horizontal", Checked = flipH, Enabled = d.flipH, AutoSize = true };
 			CheckBox v = new CheckBox { Text = "Flip Vertical", Checked = flipV, Enabled = d.flipV, AutoSize = true };
 			CheckBox t = new CheckBox { Text = "Trigger", Checked = trigger, Enabled = d.trigger, AutoSize = true };

@@ -67,20 +67,18 @@ namespace ICImagingControl
 
 		static COMException Fail(ICImagingControlErrors e) { return Errors.Fail(e); }
 
-		Device Dev
+		/// <summary>The open device; fails when none is open or it was lost.</summary>
+		Device OpenDevice()
 		{
-			get
-			{
-				if (device == null) throw Fail(ICImagingControlErrors.ICERR_NoDeviceOpened);
-				if (lost) throw Fail(ICImagingControlErrors.ICERR_DeviceInvalid);
-				return device;
-			}
+			if (device == null) throw Fail(ICImagingControlErrors.ICERR_NoDeviceOpened);
+			if (lost) throw Fail(ICImagingControlErrors.ICERR_DeviceInvalid);
+			return device;
 		}
 
 		/// <summary>The open device, after checking that it offers the setting.</summary>
 		Device Option(Func<Device, bool> available, ICImagingControlErrors missing = ICImagingControlErrors.ICERR_OptionNotAvailable)
 		{
-			if (!available(Dev)) throw Fail(missing);
+			if (!available(OpenDevice())) throw Fail(missing);
 			return device;
 		}
 
@@ -133,21 +131,21 @@ namespace ICImagingControl
 
 		public string VideoFormat
 		{
-			get { return Dev.formats.Length > 0 ? format.Name : ""; }
+			get { OpenDevice(); return format.Name; }
 			set
 			{
 				NotLive();
-				format = Dev.formats.FirstOrDefault(f => f.Name == value) ?? throw Fail(ICImagingControlErrors.ICERR_InvalidVideoFormat);
+				format = OpenDevice().formats.FirstOrDefault(f => f.Name == value) ?? throw Fail(ICImagingControlErrors.ICERR_InvalidVideoFormat);
 			}
 		}
 
-		public Collection<VideoFormat> VideoFormats { get { return new Collection<VideoFormat>(Dev.formats); } }
+		public Collection<VideoFormat> VideoFormats { get { return new Collection<VideoFormat>(OpenDevice().formats); } }
 
 		public bool VideoNormAvailable { get { return Has(d => d.norms.Length > 0); } }
 
 		public string VideoNorm
 		{
-			get { return Option(d => d.norms.Length > 0) == null ? null : norm; }
+			get { Option(d => d.norms.Length > 0); return norm; }
 			set
 			{
 				NotLive();
@@ -156,13 +154,13 @@ namespace ICImagingControl
 			}
 		}
 
-		public Collection<VideoNorm> VideoNorms { get { return new Collection<VideoNorm>(Dev.norms.Select(n => new VideoNorm(n))); } }
+		public Collection<VideoNorm> VideoNorms { get { return new Collection<VideoNorm>(OpenDevice().norms.Select(n => new VideoNorm(n))); } }
 
 		public bool InputChannelAvailable { get { return Has(d => d.channels.Length > 0); } }
 
 		public string InputChannel
 		{
-			get { return Option(d => d.channels.Length > 0) == null ? null : channel; }
+			get { Option(d => d.channels.Length > 0); return channel; }
 			set
 			{
 				NotLive();
@@ -170,13 +168,13 @@ namespace ICImagingControl
 			}
 		}
 
-		public Collection<InputChannel> InputChannels { get { return new Collection<InputChannel>(Dev.channels.Select(n => new InputChannel(n))); } }
+		public Collection<InputChannel> InputChannels { get { return new Collection<InputChannel>(OpenDevice().channels.Select(n => new InputChannel(n))); } }
 
 		public bool DeviceFrameRateAvailable { get { return Has(d => d.frameRates.Length > 0); } }
 
 		public float DeviceFrameRate
 		{
-			get { return Dev == null ? 0 : frameRate; }
+			get { OpenDevice(); return frameRate; }
 			set
 			{
 				NotLive();
@@ -185,33 +183,33 @@ namespace ICImagingControl
 			}
 		}
 
-		public Collection<float> DeviceFrameRates { get { return new Collection<float>(Dev.frameRates); } }
+		public Collection<float> DeviceFrameRates { get { return new Collection<float>(OpenDevice().frameRates); } }
 
 		public bool DeviceTriggerAvailable { get { return Has(d => d.trigger); } }
 		public bool DeviceTrigger
 		{
-			get { return Option(d => d.trigger) != null && trigger; }
+			get { Option(d => d.trigger); return trigger; }
 			set { Option(d => d.trigger); trigger = value; }
 		}
 
 		public bool DeviceFlipHorizontalAvailable { get { return Has(d => d.flipH); } }
 		public bool DeviceFlipHorizontal
 		{
-			get { return Option(d => d.flipH) != null && flipH; }
+			get { Option(d => d.flipH); return flipH; }
 			set { Option(d => d.flipH); flipH = value; }
 		}
 
 		public bool DeviceFlipVerticalAvailable { get { return Has(d => d.flipV); } }
 		public bool DeviceFlipVertical
 		{
-			get { return Option(d => d.flipV) != null && flipV; }
+			get { Option(d => d.flipV); return flipV; }
 			set { Option(d => d.flipV); flipV = value; }
 		}
 
 		public bool ExternalTransportAvailable { get { return Has(d => d.transport); } }
 		public ExternalTransportModes ExternalTransportMode
 		{
-			get { return Option(d => d.transport, ICImagingControlErrors.ICERR_NoExternalTransport) == null ? 0 : transport; }
+			get { Option(d => d.transport, ICImagingControlErrors.ICERR_NoExternalTransport); return transport; }
 			set
 			{
 				Option(d => d.transport, ICImagingControlErrors.ICERR_NoExternalTransport);
@@ -221,12 +219,12 @@ namespace ICImagingControl
 		}
 
 		public bool SignalDetectedAvailable { get { return Has(d => d.signal); } }
-		public bool SignalDetected { get { return Option(d => d.signal) != null && live; } }
+		public bool SignalDetected { get { Option(d => d.signal); return live; } }
 
-		public VCDPropertyItems VCDPropertyItems { get { return Dev.properties; } }
+		public VCDPropertyItems VCDPropertyItems { get { return OpenDevice().properties; } }
 
-		public int ImageWidth { get { return Dev.formats.Length > 0 ? format.Width : 0; } }
-		public int ImageHeight { get { return Dev.formats.Length > 0 ? format.Height : 0; } }
+		public int ImageWidth { get { OpenDevice(); return format.Width; } }
+		public int ImageHeight { get { OpenDevice(); return format.Height; } }
 
 		public ICImagingControlColorformats MemoryCurrentGrabberColorformat
 		{
@@ -249,7 +247,7 @@ namespace ICImagingControl
 		public void LiveStart()
 		{
 			if (device == null && pendingState != null) LoadDeviceState(pendingState, true);
-			Dev.ToString();
+			OpenDevice();
 			if (live) return;
 			live = true;
 			referenceTimeStart = ReferenceTimeCurrent;
@@ -303,7 +301,7 @@ namespace ICImagingControl
 		#region Device state
 		public string SaveDeviceState()
 		{
-			Device d = Dev;
+			Device d = OpenDevice();
 			return new XElement("DeviceState",
 				new XElement("Device", d.Name),
 				new XElement("VideoFormat", format.Name),

@@ -138,6 +138,14 @@ namespace BRARERIX.Imaging.Tests
 			}
 			using (ICImagingControl ic = new ICImagingControl())
 			{
+				// Loaded without opening, the state opens its device at the next LiveStart.
+				ic.LoadDeviceState(state, false);
+				Assert.False(ic.DeviceValid);
+				ic.LiveStart();
+				Assert.Equal(640, ic.ImageWidth);
+			}
+			using (ICImagingControl ic = new ICImagingControl())
+			{
 				ic.DeviceState = state;
 				Assert.Equal(Camera, ic.Device);
 				Assert.Equal(640, ic.ImageWidth);
