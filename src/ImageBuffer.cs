@@ -209,11 +209,11 @@ namespace BRARERIX.Imaging
                 // The row size is pixels times whole bytes per pixel, with no padding, e.g. 640 *
                 // 3 = 1920 bytes.
                 int BytePerPixel = this.BitsPerPixel / 8;
-                // Only the upper bounds are checked; the index is not tested against zero.
-                if (ByteIndex >= this.PixelPerLine * BytePerPixel)
-                    throw new System.ArgumentOutOfRangeException("ByteIndex", ByteIndex, "ByteIndex >= PixelPerLine * BytePerPixel");
-                if (LineIndex >= this.Lines)
-                    throw new System.ArgumentOutOfRangeException("LineIndex", LineIndex, "LineIndex >= Lines");
+                // Both indices are checked against zero and their upper bounds.
+                if (ByteIndex < 0 || ByteIndex >= this.PixelPerLine * BytePerPixel)
+                    throw new System.ArgumentOutOfRangeException("ByteIndex", ByteIndex, "ByteIndex < 0 or >= PixelPerLine * BytePerPixel");
+                if (LineIndex < 0 || LineIndex >= this.Lines)
+                    throw new System.ArgumentOutOfRangeException("LineIndex", LineIndex, "LineIndex < 0 or >= Lines");
 
                 byte b;
                 byte* Data = (byte*)((System.IntPtr)m_ImageBuffer.ImageDataPtr).ToPointer();
@@ -226,10 +226,10 @@ namespace BRARERIX.Imaging
             set
             {
                 int BytePerPixel = this.BitsPerPixel / 8;
-                if (ByteIndex >= this.PixelPerLine * BytePerPixel)
-                    throw new System.ArgumentOutOfRangeException("ByteIndex", ByteIndex, "ByteIndex >= PixelPerLine * BytePerPixel");
-                if (LineIndex >= this.Lines)
-                    throw new System.ArgumentOutOfRangeException("LineIndex", LineIndex, "LineIndex >= Lines");
+                if (ByteIndex < 0 || ByteIndex >= this.PixelPerLine * BytePerPixel)
+                    throw new System.ArgumentOutOfRangeException("ByteIndex", ByteIndex, "ByteIndex < 0 or >= PixelPerLine * BytePerPixel");
+                if (LineIndex < 0 || LineIndex >= this.Lines)
+                    throw new System.ArgumentOutOfRangeException("LineIndex", LineIndex, "LineIndex < 0 or >= Lines");
                 byte* Data = (byte*)((System.IntPtr)m_ImageBuffer.ImageDataPtr).ToPointer();
                 *(Data + ByteIndex + ((int)(LineIndex * this.PixelPerLine * BytePerPixel))) = value;
             }
@@ -245,8 +245,8 @@ namespace BRARERIX.Imaging
 
                 // Flat offset over all lines: 640 * 3 * 480 gives 921600 valid bytes, indices 0 to
                 // 921599.
-                if (ByteIndex >= this.PixelPerLine * BytePerPixel * this.Lines)
-                    throw new System.ArgumentOutOfRangeException("ByteIndex", ByteIndex, "ByteIndex >= PixelPerLine * BytePerPixel * Lines");
+                if (ByteIndex < 0 || ByteIndex >= this.PixelPerLine * BytePerPixel * this.Lines)
+                    throw new System.ArgumentOutOfRangeException("ByteIndex", ByteIndex, "ByteIndex < 0 or >= PixelPerLine * BytePerPixel * Lines");
 
                 byte[] b;
                 byte* Data = (byte*)(System.IntPtr)((System.IntPtr)m_ImageBuffer.ImageDataPtr).ToPointer();
@@ -258,8 +258,8 @@ namespace BRARERIX.Imaging
             {
                 int BytePerPixel = this.BitsPerPixel / 8;
 
-                if (ByteIndex >= this.PixelPerLine * BytePerPixel * this.Lines)
-                    throw new System.ArgumentOutOfRangeException("ByteIndex", ByteIndex, "ByteIndex >= PixelPerLine * BytePerPixel * Lines");
+                if (ByteIndex < 0 || ByteIndex >= this.PixelPerLine * BytePerPixel * this.Lines)
+                    throw new System.ArgumentOutOfRangeException("ByteIndex", ByteIndex, "ByteIndex < 0 or >= PixelPerLine * BytePerPixel * Lines");
                 byte* Data = (byte*)(System.IntPtr)((System.IntPtr)m_ImageBuffer.ImageDataPtr).ToPointer();
                 Data[ByteIndex] = value;
             }

@@ -133,6 +133,10 @@ namespace BRARERIX.Imaging.Tests
 				Assert.Equal(b[line * b.PixelPerLine * 4 + x * 4], b.GetImageData()[line * b.PixelPerLine * 4 + x * 4]);
 				Assert.Throws<ArgumentOutOfRangeException>(() => b[b.PixelPerLine * 4, 0]);
 				Assert.Throws<ArgumentOutOfRangeException>(() => b[b.PixelPerLine * 4 * b.Lines]);
+				Assert.Throws<ArgumentOutOfRangeException>(() => b[-1, 0] = 0);
+				Assert.Throws<ArgumentOutOfRangeException>(() => b[0, -1] = 0);
+				Assert.Throws<ArgumentOutOfRangeException>(() => b[-1] = 0);
+				Assert.Throws<ArgumentOutOfRangeException>(() => b[-1]);
 			}
 		}
 
