@@ -166,15 +166,14 @@ namespace BRARERIX.Imaging
 				}
 				foreach (float freq in icBase.DeviceFrameRates)
 				{
-					float localFreq = (float)freq;
 					// Convert.ToString formats with the current culture, and ConvertFrom parses
 					// with float.Parse, which also uses the current culture. The text round-trips
 					// only while that culture stays the same; for example, 7.5 becomes "7,5" under
 					// a comma-decimal culture.
-					list.Add(Convert.ToString(localFreq));
+					list.Add(Convert.ToString(freq));
 					// This is an exact float comparison between a listed rate and the rate read
 					// above.
-					if( localFreq == frameRate )
+					if( freq == frameRate )
 						addDeviceFrameRate = false;
 				}
 				if( addDeviceFrameRate ) list.Add(Convert.ToString(frameRate));
@@ -199,8 +198,7 @@ namespace BRARERIX.Imaging
 			{ 
 				// The culture argument is not used here. Text that is not a number makes
 				// float.Parse throw FormatException.
-				float f = float.Parse((string)value);
-				return f;
+				return float.Parse((string)value);
 			} 
 			return base.ConvertFrom(context, culture, value); 
 		}

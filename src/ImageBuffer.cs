@@ -215,13 +215,10 @@ namespace BRARERIX.Imaging
                 if (LineIndex < 0 || LineIndex >= this.Lines)
                     throw new System.ArgumentOutOfRangeException("LineIndex", LineIndex, "LineIndex < 0 or >= Lines");
 
-                byte b;
                 byte* Data = (byte*)((System.IntPtr)m_ImageBuffer.ImageDataPtr).ToPointer();
                 // Line 0 is the first line in memory, which for this bottom-up layout is the
                 // bottom row of the picture.
-                b = *(Data + ByteIndex + ((int)(LineIndex*this.PixelPerLine*BytePerPixel)));
-
-                return b;
+                return *(Data + ByteIndex + LineIndex*this.PixelPerLine*BytePerPixel);
             }
             set
             {
@@ -231,7 +228,7 @@ namespace BRARERIX.Imaging
                 if (LineIndex < 0 || LineIndex >= this.Lines)
                     throw new System.ArgumentOutOfRangeException("LineIndex", LineIndex, "LineIndex < 0 or >= Lines");
                 byte* Data = (byte*)((System.IntPtr)m_ImageBuffer.ImageDataPtr).ToPointer();
-                *(Data + ByteIndex + ((int)(LineIndex * this.PixelPerLine * BytePerPixel))) = value;
+                *(Data + ByteIndex + LineIndex * this.PixelPerLine * BytePerPixel) = value;
             }
         }
         /// <summary>
@@ -248,11 +245,8 @@ namespace BRARERIX.Imaging
                 if (ByteIndex < 0 || ByteIndex >= this.PixelPerLine * BytePerPixel * this.Lines)
                     throw new System.ArgumentOutOfRangeException("ByteIndex", ByteIndex, "ByteIndex < 0 or >= PixelPerLine * BytePerPixel * Lines");
 
-                byte[] b;
-                byte* Data = (byte*)(System.IntPtr)((System.IntPtr)m_ImageBuffer.ImageDataPtr).ToPointer();
-                b = new byte[] { *(Data + ByteIndex) };
-
-                return b[0];
+                byte* Data = (byte*)((System.IntPtr)m_ImageBuffer.ImageDataPtr).ToPointer();
+                return *(Data + ByteIndex);
             }
             set
             {
@@ -260,7 +254,7 @@ namespace BRARERIX.Imaging
 
                 if (ByteIndex < 0 || ByteIndex >= this.PixelPerLine * BytePerPixel * this.Lines)
                     throw new System.ArgumentOutOfRangeException("ByteIndex", ByteIndex, "ByteIndex < 0 or >= PixelPerLine * BytePerPixel * Lines");
-                byte* Data = (byte*)(System.IntPtr)((System.IntPtr)m_ImageBuffer.ImageDataPtr).ToPointer();
+                byte* Data = (byte*)((System.IntPtr)m_ImageBuffer.ImageDataPtr).ToPointer();
                 Data[ByteIndex] = value;
             }
         }
@@ -274,8 +268,7 @@ namespace BRARERIX.Imaging
             
             // The pointer is valid only while the underlying buffer exists; nothing here pins or
             // locks it.
-            byte* Data = (byte*)((System.IntPtr)m_ImageBuffer.ImageDataPtr).ToPointer();
-            return Data;
+            return (byte*)((System.IntPtr)m_ImageBuffer.ImageDataPtr).ToPointer();
         }
 
         #endregion

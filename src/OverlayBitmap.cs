@@ -183,9 +183,7 @@ namespace BRARERIX.Imaging
                 if (f.Underline)
                     fs |= FontStyle.Underline;
                 // The size is a decimal in points, the unit the setter stores.
-                Font ft = new Font(f.Name, (float)f.Size, fs, GraphicsUnit.Point);
-
-                return ft;
+                return new Font(f.Name, (float)f.Size, fs, GraphicsUnit.Point);
             }
             set
             {
@@ -198,7 +196,7 @@ namespace BRARERIX.Imaging
                 f.Name = value.Name;
                 // The size goes in as points, the unit the getter reads back, so the size
                 // round-trips.
-                f.Size = (decimal)(float)value.SizeInPoints;
+                f.Size = (decimal)value.SizeInPoints;
                 f.Strikethrough = value.Strikeout;
                 f.Underline = value.Underline;
                 m_OverlayBitmap.Font = (stdole.IFont)f;
