@@ -10,9 +10,9 @@ namespace BRARERIX.Imaging
         /// </summary>
         private global::ICImagingControl.InputChannel m_InputChannel;
 
-        internal InputChannel(global::ICImagingControl.InputChannel dev)
+        internal InputChannel(global::ICImagingControl.InputChannel channel)
         {
-            m_InputChannel = dev;
+            m_InputChannel = channel;
         }
 
         #region public properties
@@ -32,12 +32,12 @@ namespace BRARERIX.Imaging
         /// <summary>
         /// Implicit conversion to string
         /// </summary>
-        /// <param name="dev">A <see cref="InputChannel"/> object</param>
+        /// <param name="channel">A <see cref="InputChannel"/> object</param>
         /// <returns></returns>
-        public static implicit operator string(InputChannel dev)
+        public static implicit operator string(InputChannel channel)
         {
             // A null InputChannel throws NullReferenceException rather than converting to null.
-            return dev.Name;
+            return channel.Name;
         }
 
         /// <summary>

@@ -18,10 +18,10 @@ namespace BRARERIX.Imaging
         /// <summary>
         /// Internal constructor
         /// </summary>
-        /// <param name="buf"></param>
-        internal OverlayBitmap(global::ICImagingControl.OverlayBitmap buf)
+        /// <param name="overlay"></param>
+        internal OverlayBitmap(global::ICImagingControl.OverlayBitmap overlay)
         {
-            m_OverlayBitmap = buf;
+            m_OverlayBitmap = overlay;
         }
         #region private methods
         /// <summary>

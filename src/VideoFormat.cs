@@ -10,9 +10,9 @@ namespace BRARERIX.Imaging
         /// </summary>
         private global::ICImagingControl.VideoFormat m_VideoFormat;
 
-        internal VideoFormat(global::ICImagingControl.VideoFormat dev)
+        internal VideoFormat(global::ICImagingControl.VideoFormat format)
         {
-            m_VideoFormat = dev;
+            m_VideoFormat = format;
         }
 
         #region public properties
@@ -65,12 +65,12 @@ namespace BRARERIX.Imaging
         /// <summary>
         /// Converts a <see cref="VideoFormat"/> object to a string.
         /// </summary>
-        /// <param name="dev">A <see cref="VideoFormat"/> object</param>
+        /// <param name="format">A <see cref="VideoFormat"/> object</param>
         /// <returns>The name of the video format</returns>
-        public static implicit operator string(VideoFormat dev)
+        public static implicit operator string(VideoFormat format)
         {
             // A null VideoFormat throws NullReferenceException rather than converting to null.
-            return dev.Name;
+            return format.Name;
         }
 
         /// <summary>

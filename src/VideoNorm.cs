@@ -10,9 +10,9 @@ namespace BRARERIX.Imaging
         /// </summary>
         private global::ICImagingControl.VideoNorm m_VideoNorm;
 
-        internal VideoNorm(global::ICImagingControl.VideoNorm dev)
+        internal VideoNorm(global::ICImagingControl.VideoNorm norm)
         {
-            m_VideoNorm = dev;
+            m_VideoNorm = norm;
         }
 
         /// <summary>
@@ -31,12 +31,12 @@ namespace BRARERIX.Imaging
         /// <summary>
         /// Implicit conversion to string
         /// </summary>
-        /// <param name="dev">A <see cref="VideoNorm"/> object</param>
+        /// <param name="norm">A <see cref="VideoNorm"/> object</param>
         /// <returns></returns>
-        public static implicit operator string(VideoNorm dev)
+        public static implicit operator string(VideoNorm norm)
         {
             // A null VideoNorm throws NullReferenceException rather than converting to null.
-            return dev.Name;
+            return norm.Name;
         }
 
         /// <summary>
